@@ -17,14 +17,13 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Torritix.SupportAssist.Client.Plugin.CrmHelper
 {
     /// <summary>
-    /// The plugin id and version here must match PluginId and PluginVersion below, which
-    /// GetAgentPluginInfo reports.
+    /// The attributes read the same constants that GetAgentPluginInfo reports.
     /// </summary>
-    [Plugin("{594d4321-9b38-4603-a1b7-66dc5486bbe0}", "CrmHelper Plugin", Version = "1.0")]
+    [Plugin(PluginId, PluginName, Version = PluginVersion)]
     [PluginRequires(Id = "{7c9e6679-7425-40de-944b-e07fc1f90ae7}", Version = "1.0")]
     [PluginRequires(Id = "{2cf927b4-66b1-43e0-b519-ef47cd77ab05}", Version = "1.0")]
-    [Publisher(Name = "Torritix Inc.", Website = "https://torritix.example", Support = "SupportAssist Client")]
-    [Descriptor(Description = "CrmHelper plugin for Commercial.")]
+    [Publisher(Name = PublisherCompany, Website = PublisherWebsite, Support = PublisherSupport)]
+    [Descriptor(Description = PluginDesc)]
     [PublishedInterface(typeof(IBiosCredentialManager))]
     [SupportedOSPlatform("windows")]
     public class BiosCredentialManager : IBiosCredentialManager
@@ -53,7 +52,7 @@ namespace Torritix.SupportAssist.Client.Plugin.CrmHelper
         }
         #endregion
 
-        #region IframeworkPlugin methods
+        #region IFrameworkPlugin methods
         /// <summary>
         /// Gets the plugin related information.
         /// </summary>
