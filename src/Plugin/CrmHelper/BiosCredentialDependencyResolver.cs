@@ -48,7 +48,7 @@ namespace Torritix.SupportAssist.Client.Plugin.CrmHelper
                     {
                         instance = new BiosCredentialDependencyResolver();
                     }
-                    return instance!;
+                    return instance;
                 }
             }
         }
@@ -81,10 +81,8 @@ namespace Torritix.SupportAssist.Client.Plugin.CrmHelper
             services.AddRestClient();
             // Created directly and registered as fixed instances, so the container hands out these
             // exact objects rather than constructing them.
-            IEncryptionDecryption encryptionDecryption = new EncryptionDecryption();
-            services.AddSingleton<IEncryptionDecryption>(encryptionDecryption);
-            IBiosCredentialKeyProvider biosCredentialKeyProvider = new BiosCredentialKeyProvider();
-            services.AddSingleton<IBiosCredentialKeyProvider>(biosCredentialKeyProvider);
+            services.AddSingleton<IEncryptionDecryption>(new EncryptionDecryption());
+            services.AddSingleton<IBiosCredentialKeyProvider>(new BiosCredentialKeyProvider());
             services.AddSingleton<IBiosPwdHelper,BiosPwdHelper>();
             services.AddSingleton<IBiosPwdService,BiosPwdService>();
             services.AddSingleton<IWaitService, WaitService>();
